@@ -1,0 +1,13 @@
+namespace GoogleMobileAds.Api
+{
+    // The positions available for attaching the ad.
+    public enum AdPosition
+    {
+        Top = 0,
+        Bottom,
+        TopLeft,
+        TopRight,
+        BottomLeft,
+        BottomRight
+    }
+}
