@@ -560,7 +560,10 @@ public class MainScript : MonoBehaviour {
                 }
 
                 // Calling the function that brings up the next question
-                NextQuestion();
+                if (m_nQuestionsCounter < m_lQuestions.Count)
+                {
+                    NextQuestion();
+                }
             }
         }
     }

@@ -166,5 +166,6 @@ public class menuscript : MonoBehaviour {
 
     public void SendUsTrivia()
     {
+        Application.OpenURL("mailto:YOUR_EMAIL?subject=Trivia");
     }
 }
