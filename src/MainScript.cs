@@ -138,6 +138,15 @@ public class MainScript : MonoBehaviour {
         bannerView.LoadAd(request);
     }
 
+    // The banner stays on screen until it is destroyed: it leaves with its scene.
+    void OnDestroy()
+    {
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
+    }
+
     
 
     void Awake()

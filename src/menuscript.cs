@@ -34,6 +34,12 @@ public class menuscript : MonoBehaviour {
         bannerView.LoadAd(request);
     }
 
+    // The banner stays on screen until it is destroyed: it leaves with its scene.
+    void OnDestroy()
+    {
+        bannerView.Destroy();
+    }
+
     // Use this for initialization
     void Start () {
 

@@ -18,8 +18,9 @@ public class JobTests
 
     public JobTests()
     {
-        Console.SetOut(output);
         Player.Register();
+        Engine.LoadScene("Intro"); // leaves the scene of the test before
+        Console.SetOut(output);
     }
 
     static void Start(string scene, int bestScore = 0)
@@ -282,13 +283,20 @@ public class JobTests
     [Fact]
     public void GameOverButtonGoesBackToTheMenu()
     {
-        Start("Game");
+        Start("Menu");
+        Player.Click("btn_START");
+        Player.Click("btn_Start_STG1");
+        Engine.Frame(0.01f);
         Click(false);
         Engine.Frame(0.01f);
         Player.Click("UIbuttonGameOver");
         Engine.Frame(0.01f);
         Assert.Equal("Menu", Engine.scene);
         Assert.True(Shown("btn_START"));
+        // Only the new menu's banner is left: the menu's and the quiz's were destroyed with their scenes.
+        string[] lines = output.ToString().Split('\n');
+        Assert.Equal(lines.Count(line => line.Contains("ad: banner YOUR_AD_UNIT_ID at the Bottom")) - 1,
+            lines.Count(line => line.Contains("ad: banner YOUR_AD_UNIT_ID destroyed")));
     }
 
     [Fact]

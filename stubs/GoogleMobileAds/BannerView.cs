@@ -1,4 +1,5 @@
-// Stand-in for the Google Mobile Ads service: a banner that was loaded prints one line when it is shown.
+// Stand-in for the Google Mobile Ads service: a banner that was loaded prints one line when it is shown,
+// and one when it is destroyed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -42,6 +43,11 @@ namespace GoogleMobileAds.Api
             {
                 Console.WriteLine("ad: banner " + adUnitId + " at the " + position);
             }
+        }
+
+        public void Destroy()
+        {
+            Console.WriteLine("ad: banner " + adUnitId + " destroyed");
         }
     }
 }

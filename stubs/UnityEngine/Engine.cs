@@ -97,12 +97,13 @@ namespace UnityEngine
             if (!started)
             {
                 started = true;
+                Engine.started.Add(this);
                 Call("Start");
             }
             Call("Update");
         }
 
-        void Call(string method)
+        internal void Call(string method)
         {
             MethodInfo call = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (call != null)
@@ -118,14 +119,18 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         public static string scene { get; private set; }
         internal static string next;
+        internal static readonly List<MonoBehaviour> started = new List<MonoBehaviour>();
 
         public static void AddScene(string name, Action build)
         {
             scenes[name] = build;
         }
 
+        // The scene before is left: each behaviour that started gets OnDestroy.
         public static void LoadScene(string name)
         {
+            started.ForEach(behaviour => behaviour.Call("OnDestroy"));
+            started.Clear();
             roots.Clear();
             next = null;
             scene = name;
