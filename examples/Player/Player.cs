@@ -92,7 +92,7 @@ public static class Player
 
     public static void Register()
     {
-        Engine.AddScene("Intro", () => new GameObject("nortavex").AddComponent<nortavex_delay>());
+        Engine.AddScene("Intro", () => new GameObject("intro_delay").AddComponent<intro_delay>());
         Engine.AddScene("Menu", Menu);
         Engine.AddScene("Game", Game);
         Engine.AddScene("Game_STG2", Game);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class nortavex_delay : MonoBehaviour {
+public class intro_delay : MonoBehaviour {
 
 
 	private int introdelay;
