@@ -781,7 +781,7 @@ public class MainScript : MonoBehaviour {
     {
         //No need to check because its checks on Update only if its greater then the current Best Score
         PlayerPrefs.SetInt("BestScore", m_nSavedBestScore);
-        GooglePlayGames.PlayGamesPlatform.Instance.ReportScore(m_nSavedBestScore, "YOUR_LEADERBOARD_ID", (bool success) =>
+        GooglePlayGames.PlayGamesPlatform.Instance.ReportScore(m_nSavedBestScore, DuterteQuiz.GPGSIDs.leaderboard_top_dutertards, (bool success) =>
         { });
     }
 
