@@ -10,13 +10,13 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of the game played through the player's scenes, frames and clicks, then the rules they rest on.
-public class JobTests
+// Each part of the game played through the player's scenes, frames and clicks, then the rules they rest on.
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
     static readonly XElement[] questions = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "XMLdata.xml")).Root.Elements().ToArray();
 
-    public JobTests()
+    public GameTests()
     {
         Player.Register();
         Engine.LoadScene("Intro"); // leaves the scene of the test before
