@@ -85,8 +85,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        bool started;
-
         public static void print(object message)
         {
             Console.WriteLine(message);
@@ -94,9 +92,8 @@ namespace UnityEngine
 
         internal void Run()
         {
-            if (!started)
+            if (!Engine.started.Contains(this))
             {
-                started = true;
                 Engine.started.Add(this);
                 Call("Start");
             }
